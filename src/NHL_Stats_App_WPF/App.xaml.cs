@@ -1,0 +1,21 @@
+using System.Windows;
+
+namespace NHL_Stats_App_WPF
+{
+    public partial class App : Application
+    {
+
+    }
+
+    /// <summary>
+    /// The connection string and shared connection are kept in static fields so any part of the
+    /// program can reach one database connection.
+    /// </summary>
+    public static class Globals
+    {
+        public static string connectionString;
+        public static System.Data.SqlClient.SqlConnection connection;
+    }
+
+
+}
