@@ -354,6 +354,16 @@ namespace Functions
 
         public static void UpdateStatusMessage(MainWindow window, string str)
         {
+            window.statTextBox.AppendText(str + Environment.NewLine);
+        }
+
+        /// <summary>
+        /// Shows the team, player id and name as one line in the main window and lets it repaint.
+        /// </summary>
+        public static void Message(string team, string id, string name)
+        {
+            UpdateStatusMessage((MainWindow)Application.Current.MainWindow, team + " " + id + " " + name);
+            DoEvents();
         }
            
         /// <summary>

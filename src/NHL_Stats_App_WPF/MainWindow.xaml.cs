@@ -7,6 +7,10 @@ namespace NHL_Stats_App_WPF
 {
     public partial class MainWindow : Window
     {
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
 
         /// <summary>
         /// All four fill steps run in order on the UI thread; each one waits on its own message

@@ -7,6 +7,11 @@ namespace NHL_Stats_App_WPF
     /// </summary>
     public partial class TeamDataWindow : Window
     {
+        public TeamDataWindow()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Stays empty, so calling it changes nothing in the window.
         /// </summary>
