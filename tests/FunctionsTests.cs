@@ -1,10 +1,19 @@
 using System;
 using System.Linq;
+using NHL_Stats_App_WPF;
+using Stubs;
 using Xunit;
 using static Functions.Functions;
 
 public class FunctionsTests
 {
+    // The stats API replacement, on a port of the tests' own.
+    static FunctionsTests()
+    {
+        new StatsApi(18080);
+        Globals.apiBaseUrl = "http://localhost:18080/api/v1/";
+    }
+
     [Fact]
     public void MakeSeasonArrayRunsFromTheStartingYearToLastYear()
     {
@@ -18,5 +27,13 @@ public class FunctionsTests
     public void MakeGameArrayHoldsOneTo1250()
     {
         Assert.Equal(Enumerable.Range(1, 1250), MakeGameArray());
+    }
+
+    [Fact]
+    public void TeamCountThisSeasonCountsTheSeasonsTeams()
+    {
+        Assert.Equal(3, teamCountThisSeason(20192020));
+        Assert.Equal(4, teamCountThisSeason(20212022));
+        Assert.Equal(0, teamCountThisSeason(19001901));
     }
 }

@@ -66,7 +66,7 @@ namespace Functions
             int count = 0;
 
             // go from correct URL and grab
-            json = new WebClient().DownloadString("https://statsapi.web.nhl.com/api/v1/teams?season=" + season);
+            json = new WebClient().DownloadString(Globals.apiBaseUrl + "teams?season=" + season);
 
             // deserializes the objects
             var javaScriptSerializer = JsonConvert.DeserializeObject<Page>(json);
@@ -90,7 +90,7 @@ namespace Functions
             DoEvents();
 
             // go from correct URL and grab
-            json = new WebClient().DownloadString("https://statsapi.web.nhl.com/api/v1/teams");
+            json = new WebClient().DownloadString(Globals.apiBaseUrl + "teams");
 
             // deserializes the objects
             var javaScriptSerializer = JsonConvert.DeserializeObject<Page>(json);
@@ -126,7 +126,7 @@ namespace Functions
                 int server = ((HttpWebRequest)WebRequest.Create("https://statsapi.web.nhl.com/api/v1/teams")).ServicePoint.GetHashCode();
                 string json;
                 string str = firstSeason.ToString();
-                string url = "https://statsapi.web.nhl.com/api/v1/teams?expand=team.stats&season=" + str;
+                string url = Globals.apiBaseUrl + "teams?expand=team.stats&season=" + str;
 
                 json = new WebClient().DownloadString(url);
 
@@ -194,7 +194,7 @@ namespace Functions
             MessageBox.Show("Getting player data...");
             int server = ((HttpWebRequest)WebRequest.Create("https://statsapi.web.nhl.com/api/v1/teams/")).ServicePoint.GetHashCode();
             string json;
-            json = new WebClient().DownloadString("https://statsapi.web.nhl.com/api/v1/teams/");
+            json = new WebClient().DownloadString(Globals.apiBaseUrl + "teams/");
 
             // deserializes the objects
             var javaScriptSerializer = JsonConvert.DeserializeObject<Page>(json);
@@ -207,7 +207,7 @@ namespace Functions
                 if (teams.franchiseId < 39)
                 {
 
-                    string str = ("https://statsapi.web.nhl.com/api/v1/teams/" + teams.id.ToString() + "?expand=team.roster");
+                    string str = (Globals.apiBaseUrl + "teams/" + teams.id.ToString() + "?expand=team.roster");
                     server = ((HttpWebRequest)WebRequest.Create(str)).ServicePoint.GetHashCode();
                     json = new WebClient().DownloadString(str);
 
@@ -239,7 +239,7 @@ namespace Functions
             // JSON
             int server = ((HttpWebRequest)WebRequest.Create("https://statsapi.web.nhl.com/api/v1/teams/")).ServicePoint.GetHashCode();
             string json;
-            json = new WebClient().DownloadString("https://statsapi.web.nhl.com/api/v1/teams/");
+            json = new WebClient().DownloadString(Globals.apiBaseUrl + "teams/");
 
             // deserializes the objects
             var javaScriptSerializer = JsonConvert.DeserializeObject<Page>(json);
@@ -253,7 +253,7 @@ namespace Functions
                 if (teams.franchiseId < 39)
                 {
 
-                    string str = ("https://statsapi.web.nhl.com/api/v1/teams/" + teams.id.ToString() + "?expand=team.roster");
+                    string str = (Globals.apiBaseUrl + "teams/" + teams.id.ToString() + "?expand=team.roster");
                     server = ((HttpWebRequest)WebRequest.Create(str)).ServicePoint.GetHashCode();
                     json = new WebClient().DownloadString(str);
 
@@ -286,7 +286,7 @@ namespace Functions
         public static void FillGameData()
         {
             // Getting game URL
-            string recentGame = "http://statsapi.web.nhl.com/api/v1/game/";
+            string recentGame = Globals.apiBaseUrl + "game/";
             // Seasons 20162017 through 20192020 inclusive are scanned, moving by 10001 per season.
             int season = 20162017;
 

@@ -1,10 +1,18 @@
+using System.Configuration;
 using System.Windows;
 
 namespace NHL_Stats_App_WPF
 {
     public partial class App : Application
     {
-
+        /// <summary>
+        /// Reads the stats API's address from App.config before the main window starts.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            Globals.apiBaseUrl = ConfigurationManager.AppSettings["apiBaseUrl"];
+            base.OnStartup(e);
+        }
     }
 
     /// <summary>
@@ -15,6 +23,7 @@ namespace NHL_Stats_App_WPF
     {
         public static string connectionString;
         public static System.Data.SqlClient.SqlConnection connection;
+        public static string apiBaseUrl;
     }
 
 
