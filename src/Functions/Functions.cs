@@ -335,6 +335,8 @@ namespace Functions
                             // Staging DB
                             FillGameData(gamePk, type, seasonGame, date, venueID);                            
                         }
+                        // An open response keeps its connection, and the next requests wait for it.
+                        response.Close();
                     }
                     catch (WebException we)
                     {
