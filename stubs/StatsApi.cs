@@ -82,12 +82,14 @@ namespace Stubs
             return team;
         }
 
-        // Starts the API; the port may be given.
+        // Starts the API and the SQL Server stand-in; the ports may be given, API first.
         static void Main(string[] args)
         {
             int apiPort = args.Length > 0 ? int.Parse(args[0]) : 8080;
+            int sqlPort = args.Length > 1 ? int.Parse(args[1]) : 1433;
             new StatsApi(apiPort);
-            Console.WriteLine("Stats API on http://localhost:" + apiPort + "/api/v1/");
+            new SqlServerStandIn(sqlPort);
+            Console.WriteLine("Stats API on http://localhost:" + apiPort + "/api/v1/, SQL Server stand-in on 127.0.0.1," + sqlPort);
             Thread.Sleep(Timeout.Infinite);
         }
     }

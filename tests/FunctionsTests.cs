@@ -1,5 +1,7 @@
 using System;
+using System.Data.SqlClient;
 using System.Linq;
+using System.Text;
 using NHL_Stats_App_WPF;
 using Stubs;
 using Xunit;
@@ -7,11 +9,16 @@ using static Functions.Functions;
 
 public class FunctionsTests
 {
-    // The stats API replacement, on a port of the tests' own.
+    // The stats API replacement and the SQL Server stand-in, on ports of the tests' own.
+    static readonly SqlServerStandIn Database;
+
     static FunctionsTests()
     {
         new StatsApi(18080);
         Globals.apiBaseUrl = "http://localhost:18080/api/v1/";
+        Database = new SqlServerStandIn(11433);
+        Globals.connection = new SqlConnection("Data Source=127.0.0.1,11433;User ID=nhl;Password=nhl;Encrypt=False");
+        Globals.connection.Open();
     }
 
     [Fact]
@@ -35,5 +42,45 @@ public class FunctionsTests
         Assert.Equal(3, teamCountThisSeason(20192020));
         Assert.Equal(4, teamCountThisSeason(20212022));
         Assert.Equal(0, teamCountThisSeason(19001901));
+    }
+
+    [Fact]
+    public void FillPlayerInfoInsertsThePlayer()
+    {
+        string sent = Sent(() => FillPlayerInfo(8470101, "Ned Jarvis", "19", "C", "Center", "Forward", "CE", 7));
+        AssertSent(sent, "INSERT INTO Players", 8470101, 7, "Ned Jarvis", "19", "Center", "Forward", "CE");
+    }
+
+    [Fact]
+    public void UpdatePlayerInfoUpdatesThePlayerById()
+    {
+        string sent = Sent(() => UpdatePlayerInfo(8470102, "Dale Kerr", "28", "D", "Defenseman", "Defense", "DE", 3));
+        AssertSent(sent, "UPDATE Players SET", 8470102, 3, "Dale Kerr", "28", "Defenseman", "Defense", "DE", "WHERE PlayerID = @p0");
+    }
+
+    [Fact]
+    public void FillGameDataInsertsTheGame()
+    {
+        string sent = Sent(() => FillGameData(2016020001, "R", 20162017, new DateTime(2016, 10, 12), 5100));
+        AssertSent(sent, "INSERT INTO Games", 2016020001, 20162017, 5100, "@p1 nvarchar", "@p3 datetime");
+    }
+
+    // Runs a write and returns the text of the one request the stand-in received for it.
+    static string Sent(Action write)
+    {
+        int before = Database.Requests.Count;
+        write();
+        Assert.Equal(before + 1, Database.Requests.Count);
+        return Database.Requests.Last();
+    }
+
+    // Strings stand in the request as UTF-16, numbers as their four little-endian bytes.
+    static void AssertSent(string sent, string statement, int first, int second, params object[] values)
+    {
+        Assert.Contains(statement, sent);
+        foreach (object value in values.Concat(new object[] { first, second }))
+        {
+            Assert.Contains(value as string ?? Encoding.Unicode.GetString(BitConverter.GetBytes((int)value)), sent);
+        }
     }
 }
