@@ -48,21 +48,21 @@ public class FunctionsTests
     public void FillPlayerInfoInsertsThePlayer()
     {
         string sent = Sent(() => FillPlayerInfo(8470101, "Ned Jarvis", "19", "C", "Center", "Forward", "CE", 7));
-        AssertSent(sent, "INSERT INTO Players", 8470101, 7, "Ned Jarvis", "19", "Center", "Forward", "CE");
+        AssertSent(sent, "INSERT INTO Players", 8470101, "Ned Jarvis", "19", "Center", "Forward", "CE", 7);
     }
 
     [Fact]
     public void UpdatePlayerInfoUpdatesThePlayerById()
     {
         string sent = Sent(() => UpdatePlayerInfo(8470102, "Dale Kerr", "28", "D", "Defenseman", "Defense", "DE", 3));
-        AssertSent(sent, "UPDATE Players SET", 8470102, 3, "Dale Kerr", "28", "Defenseman", "Defense", "DE", "WHERE PlayerID = @p0");
+        AssertSent(sent, "UPDATE Players SET", 8470102, "Dale Kerr", "28", "Defenseman", "Defense", "DE", 3, "WHERE PlayerID = @p0");
     }
 
     [Fact]
     public void FillGameDataInsertsTheGame()
     {
-        string sent = Sent(() => FillGameData(2016020001, "R", 20162017, new DateTime(2016, 10, 12), 5100));
-        AssertSent(sent, "INSERT INTO Games", 2016020001, 20162017, 5100, "@p1 nvarchar", "@p3 datetime");
+        string sent = Sent(() => FillGameData(2016020001, "PR", 20162017, new DateTime(2016, 10, 12), 5100));
+        AssertSent(sent, "INSERT INTO Games", 2016020001, "PR", 20162017, "@p3 datetime", 5100);
     }
 
     // Runs a write and returns the text of the one request the stand-in received for it.
@@ -75,10 +75,10 @@ public class FunctionsTests
     }
 
     // Strings stand in the request as UTF-16, numbers as their four little-endian bytes.
-    static void AssertSent(string sent, string statement, int first, int second, params object[] values)
+    static void AssertSent(string sent, string statement, params object[] values)
     {
         Assert.Contains(statement, sent);
-        foreach (object value in values.Concat(new object[] { first, second }))
+        foreach (object value in values)
         {
             Assert.Contains(value as string ?? Encoding.Unicode.GetString(BitConverter.GetBytes((int)value)), sent);
         }
