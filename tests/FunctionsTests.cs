@@ -47,36 +47,29 @@ public class FunctionsTests
     [Fact]
     public void FillPlayerInfoInsertsThePlayer()
     {
-        string sent = Sent(() => FillPlayerInfo(8470101, "Ned Jarvis", "19", "C", "Center", "Forward", "CE", 7));
-        AssertSent(sent, "INSERT INTO Players", 8470101, "Ned Jarvis", "19", "Center", "Forward", "CE", 7);
+        AssertSent(() => FillPlayerInfo(8470101, "Ned Jarvis", "19", "C", "Center", "Forward", "CE", 7), "INSERT INTO Players", 8470101, "Ned Jarvis", "19", "Center", "Forward", "CE", 7);
     }
 
     [Fact]
     public void UpdatePlayerInfoUpdatesThePlayerById()
     {
-        string sent = Sent(() => UpdatePlayerInfo(8470102, "Dale Kerr", "28", "D", "Defenseman", "Defense", "DE", 3));
-        AssertSent(sent, "UPDATE Players SET", 8470102, "Dale Kerr", "28", "Defenseman", "Defense", "DE", 3, "WHERE PlayerID = @p0");
+        AssertSent(() => UpdatePlayerInfo(8470102, "Dale Kerr", "28", "D", "Defenseman", "Defense", "DE", 3), "UPDATE Players SET", 8470102, "Dale Kerr", "28", "Defenseman", "Defense", "DE", 3, "WHERE PlayerID = @p0");
     }
 
     [Fact]
     public void FillGameDataInsertsTheGame()
     {
-        string sent = Sent(() => FillGameData(2016020001, "PR", 20162017, new DateTime(2016, 10, 12), 5100));
-        AssertSent(sent, "INSERT INTO Games", 2016020001, "PR", 20162017, "@p3 datetime", 5100);
+        AssertSent(() => FillGameData(2016020001, "PR", 20162017, new DateTime(2016, 10, 12), 5100), "INSERT INTO Games", 2016020001, "PR", 20162017, "@p3 datetime", 5100);
     }
 
-    // Runs a write and returns the text of the one request the stand-in received for it.
-    static string Sent(Action write)
+    // Runs a write and checks the one request the stand-in received for it: strings stand in it as
+    // UTF-16, numbers as their four little-endian bytes.
+    static void AssertSent(Action write, string statement, params object[] values)
     {
         int before = Database.Requests.Count;
         write();
         Assert.Equal(before + 1, Database.Requests.Count);
-        return Database.Requests.Last();
-    }
-
-    // Strings stand in the request as UTF-16, numbers as their four little-endian bytes.
-    static void AssertSent(string sent, string statement, params object[] values)
-    {
+        string sent = Database.Requests.Last();
         Assert.Contains(statement, sent);
         foreach (object value in values)
         {
