@@ -51,8 +51,8 @@ namespace Stubs
             }
             else if (path[0] == "game" && path.Length == 4)
             {
-                // The id is the season, then "0002", then the unpadded game number.
-                JToken game = data["games"].FirstOrDefault(g => (string)g["game"]["season"] + "0002" + (int)g["game"]["pk"] % 10000 == path[1]);
+                // The id is the game's pk.
+                JToken game = data["games"].FirstOrDefault(g => (string)g["game"]["pk"] == path[1]);
                 if (game != null)
                 {
                     answer = new JObject { ["gameData"] = game };

@@ -40,8 +40,8 @@ namespace Functions
         }
 
         /// <summary>
-        /// Game numbers run 1 to 1250 and are later joined without padding to the season and type
-        /// code, so game 5 becomes "...00025" and game 125 becomes "...0002125".
+        /// Game numbers run 1 to 1250 and are later padded to four digits after the season and type
+        /// code, so game 5 becomes "...020005" and game 125 becomes "...020125".
         /// </summary>
         public static List<int> MakeGameArray()
         {
@@ -300,9 +300,9 @@ namespace Functions
 
                 foreach (int gameNum in gameCodes)
                 {                 
-                    // The game id is season, then "0002", then the unpadded game number, for
-                    // example 2016201700021 for game 1.
-                    string str = season + "0002" + gameNum;
+                    // The game id is the season's first year, then "02", then the game number in
+                    // four digits, for example 2016020001 for game 1.
+                    string str = season / 10000 + "02" + gameNum.ToString("D4");
                     string full = recentGame + str + "/feed/live";
                     string json = "";
 
