@@ -172,13 +172,10 @@ namespace Functions
                         losses.Add(stats.stat.losses);
                         gamesPlayed.Add(stats.stat.gamesPlayed);
                         wildcards.Add(stats.stat.wildCardGamesPlayed);
-                        pointsPercentages.Add(stats.stat.winPercentage);
+                        pointsPercentages.Add(stats.stat.ptPctg);
                         goalsAgainst.Add(stats.stat.goalsAgainst);
                         goalsFor.Add(stats.stat.goalsScored);
                         points.Add(stats.stat.pts);
-                        // The ptPctg value goes into the shootout list; winPercentage goes into
-                        // pointsPercentages.
-                        shootout.Add(stats.stat.ptPctg);                     
                     }
                     
                 }

@@ -38,7 +38,6 @@ namespace Functions
         public int losses;
         public int gamesPlayed;
         public int wildCardGamesPlayed;
-        public int winPercentage;
         public int goalsAgainst;
         public int goalsScored;
         public int pts;
