@@ -60,8 +60,6 @@ namespace Functions
         /// </summary>
         public static int teamCountThisSeason(int season)
         {
-            // The value is never read; creating the request does not contact the server.
-            int server = ((HttpWebRequest)WebRequest.Create("https://statsapi.web.nhl.com/api/v1/teams")).ServicePoint.GetHashCode();
             string json;
             int count = 0;
 
@@ -81,7 +79,6 @@ namespace Functions
 
         public static void FillTeamData()
         {
-            int server = ((HttpWebRequest)WebRequest.Create("https://statsapi.web.nhl.com/api/v1/teams")).ServicePoint.GetHashCode();
             string json;
 
             // MessageBox.Show blocks until the user closes it, so every download step waits on a
@@ -123,7 +120,6 @@ namespace Functions
 
                 DoEvents();
                 // Download json from API              
-                int server = ((HttpWebRequest)WebRequest.Create("https://statsapi.web.nhl.com/api/v1/teams")).ServicePoint.GetHashCode();
                 string json;
                 string str = firstSeason.ToString();
                 string url = Globals.apiBaseUrl + "teams?expand=team.stats&season=" + str;
@@ -189,7 +185,6 @@ namespace Functions
         {
             // JSON
             MessageBox.Show("Getting player data...");
-            int server = ((HttpWebRequest)WebRequest.Create("https://statsapi.web.nhl.com/api/v1/teams/")).ServicePoint.GetHashCode();
             string json;
             json = new WebClient().DownloadString(Globals.apiBaseUrl + "teams/");
 
@@ -205,7 +200,6 @@ namespace Functions
                 {
 
                     string str = (Globals.apiBaseUrl + "teams/" + teams.id.ToString() + "?expand=team.roster");
-                    server = ((HttpWebRequest)WebRequest.Create(str)).ServicePoint.GetHashCode();
                     json = new WebClient().DownloadString(str);
 
                     var rostersSerializer = JsonConvert.DeserializeObject<Roster>(json);
@@ -234,7 +228,6 @@ namespace Functions
         public static void UpdatePlayerInfo()
         {
             // JSON
-            int server = ((HttpWebRequest)WebRequest.Create("https://statsapi.web.nhl.com/api/v1/teams/")).ServicePoint.GetHashCode();
             string json;
             json = new WebClient().DownloadString(Globals.apiBaseUrl + "teams/");
 
@@ -251,7 +244,6 @@ namespace Functions
                 {
 
                     string str = (Globals.apiBaseUrl + "teams/" + teams.id.ToString() + "?expand=team.roster");
-                    server = ((HttpWebRequest)WebRequest.Create(str)).ServicePoint.GetHashCode();
                     json = new WebClient().DownloadString(str);
 
                     var rostersSerializer = JsonConvert.DeserializeObject<Roster>(json);
