@@ -67,10 +67,10 @@ namespace Functions
             json = new WebClient().DownloadString(Globals.apiBaseUrl + "teams?season=" + season);
 
             // deserializes the objects
-            var javaScriptSerializer = JsonConvert.DeserializeObject<Page>(json);
+            var page = JsonConvert.DeserializeObject<Page>(json);
 
             // Only counting the entries here, so any team shape that deserializes is enough.
-            foreach (var array in javaScriptSerializer.teams)
+            foreach (var team in page.teams)
             {
                 count++;
             }
@@ -90,10 +90,10 @@ namespace Functions
             json = new WebClient().DownloadString(Globals.apiBaseUrl + "teams");
 
             // deserializes the objects
-            var javaScriptSerializer = JsonConvert.DeserializeObject<Page>(json);
+            var page = JsonConvert.DeserializeObject<Page>(json);
 
             // The loop body only pumps the dispatcher, so nothing per team is stored here.
-            foreach (var array in javaScriptSerializer.teams)
+            foreach (var team in page.teams)
             {
                 // update UI
                 DoEvents();
@@ -127,10 +127,10 @@ namespace Functions
                 json = new WebClient().DownloadString(url);
 
                 // deserialize the objects
-                var javaScriptSerializer = JsonConvert.DeserializeObject<Page>(json);
+                var page = JsonConvert.DeserializeObject<Page>(json);
                 // The same JSON is read twice, once as Page and once as Stats, to reach the nested
                 // teamStats splits.
-                var statsSerializer = JsonConvert.DeserializeObject<Stats>(json);
+                var statsPage = JsonConvert.DeserializeObject<Stats>(json);
 
                 List<int> statID = new List<int>();
                 List<int> wins = new List<int>();
@@ -147,7 +147,7 @@ namespace Functions
 
                 // The lists are cleared for each team, so after the loop they hold only the last
                 // team's values.
-                foreach (var splits in statsSerializer.teams)
+                foreach (var splits in statsPage.teams)
                 {
                     // clear them out and re-initialize for next loop
                     statID.Clear();
@@ -189,10 +189,10 @@ namespace Functions
             json = new WebClient().DownloadString(Globals.apiBaseUrl + "teams/");
 
             // deserializes the objects
-            var javaScriptSerializer = JsonConvert.DeserializeObject<Page>(json);
+            var page = JsonConvert.DeserializeObject<Page>(json);
 
             // loop through, only showing big 32 teams
-            foreach (var teams in javaScriptSerializer.teams)
+            foreach (var teams in page.teams)
             {
                 int teamID = teams.id;
                 // Only teams whose franchiseId is below 39 have their rosters fetched.
@@ -202,10 +202,10 @@ namespace Functions
                     string str = (Globals.apiBaseUrl + "teams/" + teams.id.ToString() + "?expand=team.roster");
                     json = new WebClient().DownloadString(str);
 
-                    var rostersSerializer = JsonConvert.DeserializeObject<Roster>(json);
+                    var rosterPage = JsonConvert.DeserializeObject<Roster>(json);
 
                     // loop through players
-                    foreach (var player in rostersSerializer.teams)
+                    foreach (var player in rosterPage.teams)
                     {
                         foreach (var roster in player.roster.roster)
                         {  
@@ -232,10 +232,10 @@ namespace Functions
             json = new WebClient().DownloadString(Globals.apiBaseUrl + "teams/");
 
             // deserializes the objects
-            var javaScriptSerializer = JsonConvert.DeserializeObject<Page>(json);
+            var page = JsonConvert.DeserializeObject<Page>(json);
 
             // loop through, only showing big 32 teams
-            foreach (var teams in javaScriptSerializer.teams)
+            foreach (var teams in page.teams)
             {
                 int teamID = teams.id;
                 // Same franchiseId filter as the fill pass, so fill and update cover the same
@@ -246,10 +246,10 @@ namespace Functions
                     string str = (Globals.apiBaseUrl + "teams/" + teams.id.ToString() + "?expand=team.roster");
                     json = new WebClient().DownloadString(str);
 
-                    var rostersSerializer = JsonConvert.DeserializeObject<Roster>(json);
+                    var rosterPage = JsonConvert.DeserializeObject<Roster>(json);
 
                     // loop through players
-                    foreach (var player in rostersSerializer.teams)
+                    foreach (var player in rosterPage.teams)
                     {
                         foreach (var roster in player.roster.roster)
                         {
